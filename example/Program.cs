@@ -1,0 +1,52 @@
+using System;
+using UnityEngine;
+
+/* The start: builds the level for Application.loadedLevel = LEVEL (default 1) and runs it at 60
+	frames a second, taking the player's input from standard input, one command a line:
+	T, Y, Ctrl (held for one frame), touch X Y (one frame), wait SECONDS, pref NAME VALUE,
+	dismount, refill. It prints what a player sees and hears, and a status line after each command. */
+
+public static class Program
+{
+	public static void Main (string[] args)
+	{
+		Level level = Level.Build(args.Length > 0 ? int.Parse(args[0]) : 1);
+		Engine.Out = Console.Out;
+		string line;
+		while((line = Console.ReadLine()) != null)
+		{
+			string[] word = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if(word.Length == 0)
+				continue;
+			switch(word[0])
+			{
+				case "T": level.Hold(KeyCode.T); break;
+				case "Y": level.Hold(KeyCode.Y); break;
+				case "Ctrl": level.Hold(KeyCode.LeftControl); break;
+				case "touch": level.Touch(float.Parse(word[1]), float.Parse(word[2])); break;
+				case "wait": level.Wait(float.Parse(word[1])); break;
+				case "pref": PlayerPrefs.SetString(word[1], word.Length > 2 ? word[2] : ""); break;
+				case "dismount": level.player.GetComponent<PlayerMove>().check = true; break;
+				// Refilling the quiver is started by the game outside these scripts.
+				case "refill": level.fireButton.StartCoroutine(level.fireButton.lastArrow()); break;
+				default: Console.WriteLine("unknown command: " + line); break;
+			}
+			Console.WriteLine(Status(level));
+		}
+	}
+
+	static string Status (Level level)
+	{
+		string clip = "none";
+		float weight = 0;
+		foreach(AnimationState state in level.playerAnimation)
+			if(level.playerAnimation.IsPlaying(state.name) && state.weight >= weight)
+			{
+				weight = state.weight;
+				clip = state.name + " " + state.normalizedTime.ToString("F2");
+			}
+		return string.Format("[t {0:F2} scale {1} clip {2} ShootAnim {3} isZero {4} general {5} arrows {6} coins {7} enemies {8} getHit {9} isSnipper {10}]",
+			Time.time, Time.timeScale, clip, FireButton.ShootAnim, FireButton.isZero, FireButton.general,
+			StatsControl.noOfArrows, StatsControl.noOfCoins, StatsControl.noOfEnemies, GameController.getHit, GameController.isSnipper);
+	}
+}

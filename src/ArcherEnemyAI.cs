@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// Switched on and off by the scripts here; its work is done elsewhere in the game.
+[System.Serializable]
+public class ArcherEnemyAI : MonoBehaviour
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Handlerjs : MonoBehaviour
+{
+	[System.NonSerialized]
+	public static int deadCount;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PlayerRelativeControl : MonoBehaviour
+{
+	[System.NonSerialized]
+	public static bool check;
+}
