@@ -107,4 +107,15 @@ public class EnemyNormal12 : MonoBehaviour
 	public virtual void Thrust (){
 		isThrust = true;
 	}
+
+	// Invoked when the player comes within reach: the attack is played by Update's isThrust block.
+	public virtual void  SwingLeft  (){
+		Thrust();
+	}
+
+	// Invoked once the attack clip has played: the enemy stands idle again.
+	public virtual void  idleanim  (){
+		if(!GetComponent<Animation>().IsPlaying("ARCH_Dying"))
+			GetComponent<Animation>().CrossFade ("idle_normal",0.4f, PlayMode.StopAll);
+	}
 }
