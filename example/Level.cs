@@ -28,7 +28,7 @@ public class Level
 
 		l.horse = Make("Horse", null, Vector3.zero);
 		l.player = Body(Make("ArcherPlayer", l.horse, new Vector3(0, 1, 0), typeof(Animation), typeof(AudioSource), typeof(PlayerMove), typeof(HorizontalMovementScript)), 0.4f);
-		l.playerAnimation = l.player.GetComponent<Animation>();
+		l.playerAnimation = Loop(l.player, "walkHorseBow", "runHorseBow", "walkBow", "runBow");
 		PlayerMove move = l.player.GetComponent<PlayerMove>();
 		move.Horse = l.horse;
 		move.soundjump = Sound("jump");
@@ -79,14 +79,17 @@ public class Level
 		l.oxTip = Make("OxTip", null, Vector3.zero);
 		l.oxTip.SetActive(false);
 		l.ox = Enemy("Ox", "ox", new Vector3(1.8f, 0, 25), 1.3f, typeof(EnemyNormal10));
+		Loop(l.ox, "runWeapon", "idleWeapon");
 		EnemyNormal10 oxScript = l.ox.GetComponent<EnemyNormal10>();
 		oxScript.oxSound = Sound("oxGrunt");
 		oxScript.tip = l.oxTip;
 		oxScript.myCam = l.swordmanCam;
 		oxScript.distCheck = 10;
 		l.archer = Enemy("swordMan", "EnemyArcher1", new Vector3(-1.5f, 0, 45), 0.5f, typeof(EnemyNormal11));
+		Loop(l.archer, "ARCH_Run", "ARCH_Idle");
 		l.archer.GetComponent<EnemyNormal11>().myCam = l.swordmanCam;
 		l.skeleton = Enemy("Skeleton", "Untagged", new Vector3(1, 0, 60), 0.5f, typeof(EnemyNormal12));
+		Loop(l.skeleton, "run_normal", "idle_normal");
 		l.skeleton.GetComponent<EnemyNormal12>().skeletonSound = Sound("skeletonRattle");
 		l.skeleton.GetComponent<EnemyNormal12>().dist1 = 15;
 		l.skeletonSword = Make("SkeletonSword", l.skeleton, new Vector3(-0.6f, 1.5f, 0), typeof(CapsuleCollider), typeof(swordHit));
@@ -163,6 +166,15 @@ public class Level
 		foreach(Type script in scripts)
 			o.AddComponent(script);
 		return o;
+	}
+
+	// Walking, running and idle clips loop, as the game's clips are made.
+	static Animation Loop (GameObject o, params string[] clips)
+	{
+		Animation animation = o.GetComponent<Animation>();
+		foreach(string clip in clips)
+			animation[clip].wrapMode = WrapMode.Loop;
+		return animation;
 	}
 
 	static GameObject Pad (string name, Rect inset)

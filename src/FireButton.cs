@@ -330,8 +330,8 @@ public class FireButton : MonoBehaviour
         {
             this.MainCamera.transform.localPosition = this.zoomedHorsePosition;
         }
-        // One-shot block, armed by the reverse path. Once the reversed shoot clip is back at time
-        // 0, its speed is set to forward again and ShootAnim is cleared, so the next press starts
+        // Armed by the reverse path (and at start) until the reversed shoot clip is back at time
+        // 0. Then its speed is set to forward again and ShootAnim is cleared, so the next press starts
         // a fresh draw.
         if (control)
         {
@@ -342,6 +342,7 @@ public class FireButton : MonoBehaviour
                 if (GameObject.Find("ArcherPlayer").GetComponent<Animation>()["shoot"].normalizedTime == 0f)
                 {
                     ShootAnim = false;
+                    control = false;
                     IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.animcheck);
                     while (enumerator.MoveNext())
                     {
@@ -363,6 +364,7 @@ public class FireButton : MonoBehaviour
             else if (enableHorse && (GameObject.Find("ArcherPlayer").GetComponent<Animation>()["IdleHorseBowShoot"].normalizedTime == 0f))
             {
                 ShootAnim = false;
+                control = false;
                 IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(this.animcheck);
                 while (enumerator2.MoveNext())
                 {
@@ -380,7 +382,6 @@ public class FireButton : MonoBehaviour
                     }
                 }
             }
-            control = false;
         }
         // Holding Y arms a reverse of the current draw. The actual reverse happens in the
         // controller1 block just below.
@@ -389,12 +390,13 @@ public class FireButton : MonoBehaviour
             statespeed = -1;
             controller1 = true;
         }
-        // Reversing plays the held draw backwards. control is set so that next frame's control
-        // block restores forward speed once the clip is back at 0.
+        // Reversing plays the held draw backwards, no longer driven by AttackWithBowNoHorse. control
+        // stays set until the control block restores forward speed once the clip is back at 0.
         if (controller1)
         {
             check = true;
             control = true;
+            ShootAnim = false;
             this.ReverseAnimation(this.animcheck);
             controller1 = false;
         }
