@@ -11,8 +11,11 @@ public abstract class LevelTest
 	protected Level level;
 	protected StringWriter seen = new StringWriter();
 
+	/// <summary>Builds the level with no weapon bought and no zoom, as a new game has them.</summary>
 	protected Level Build (int number)
 	{
+		Store.weaponCount = 0;
+		GameController.isSnipper = false;
 		level = Level.Build(number);
 		Engine.Out = seen;
 		return level;
@@ -24,6 +27,13 @@ public abstract class LevelTest
 		string text = seen.ToString();
 		seen.GetStringBuilder().Clear();
 		return text;
+	}
+
+	/// <summary>Draws the bow to full draw with T.</summary>
+	protected void Draw ()
+	{
+		level.Hold(KeyCode.T);
+		level.Wait(1);
 	}
 
 	protected static void Near (Vector3 expected, Vector3 actual, float tolerance = 0.01f)
