@@ -3,8 +3,8 @@ using UnityEngine;
 
 /* Level does what Unity does when it loads a level of the game: it creates the objects that the
 	scripts find by name or are handed, with placeholder clips, sounds and meshes and no art, and runs
-	the frames. The player rides along +z past an ox, an archer and a skeleton; an enemy arrow flies
-	at him from the side. The tests build this same level. */
+	the frames. The player rides along +z past an ox and an archer, both in his aim line, and a
+	skeleton; an enemy arrow flies at him from the side. The tests build this same level. */
 
 public class Level
 {
@@ -85,7 +85,7 @@ public class Level
 		oxScript.tip = l.oxTip;
 		oxScript.myCam = l.swordmanCam;
 		oxScript.distCheck = 10;
-		l.archer = Enemy("swordMan", "EnemyArcher1", new Vector3(-1.5f, 0, 45), 0.5f, typeof(EnemyNormal11));
+		l.archer = Enemy("swordMan", "EnemyArcher1", new Vector3(0.82f, 0, 45), 0.8f, typeof(EnemyNormal11));
 		Loop(l.archer, "ARCH_Run", "ARCH_Idle");
 		l.archer.GetComponent<EnemyNormal11>().myCam = l.swordmanCam;
 		l.skeleton = Enemy("Skeleton", "Untagged", new Vector3(1, 0, 60), 0.5f, typeof(EnemyNormal12));

@@ -4,7 +4,7 @@ using UnityEngine;
 /* The start: builds the level for Application.loadedLevel = LEVEL (default 1) and runs it at 60
 	frames a second, taking the player's input from standard input, one command a line:
 	T, Y, Ctrl (held for one frame), touch X Y (one frame), wait SECONDS, pref NAME VALUE,
-	dismount, refill. It prints what a player sees and hears, and a status line after each command. */
+	dismount, refill, buy, zoom. It prints what a player sees and hears, and a status line after each command. */
 
 public static class Program
 {
@@ -29,6 +29,9 @@ public static class Program
 				case "dismount": level.player.GetComponent<PlayerMove>().check = true; break;
 				// Refilling the quiver is started by the game outside these scripts.
 				case "refill": level.fireButton.StartCoroutine(level.fireButton.lastArrow()); break;
+				// The game's store and zoom button: a weapon bought counts from the level's start.
+				case "buy": Store.weaponCount++; break;
+				case "zoom": GameController.isSnipper = !GameController.isSnipper; break;
 				default: Console.WriteLine("unknown command: " + line); break;
 			}
 			Console.WriteLine(Status(level));
@@ -45,8 +48,8 @@ public static class Program
 				weight = state.weight;
 				clip = state.name + " " + state.normalizedTime.ToString("F2");
 			}
-		return string.Format("[t {0:F2} scale {1} clip {2} ShootAnim {3} isZero {4} general {5} arrows {6} coins {7} enemies {8} getHit {9} isSnipper {10}]",
+		return string.Format("[t {0:F2} scale {1} clip {2} ShootAnim {3} isZero {4} general {5} arrows {6} coins {7} enemies {8} getHit {9} isSnipper {10} camera {11}]",
 			Time.time, Time.timeScale, clip, FireButton.ShootAnim, FireButton.isZero, FireButton.general,
-			StatsControl.noOfArrows, StatsControl.noOfCoins, StatsControl.noOfEnemies, GameController.getHit, GameController.isSnipper);
+			StatsControl.noOfArrows, StatsControl.noOfCoins, StatsControl.noOfEnemies, GameController.getHit, GameController.isSnipper, level.mainCamera.transform.localPosition);
 	}
 }

@@ -153,6 +153,7 @@ public class PlayerTests : LevelTest
 		level.Wait(3.2f);
 		int coins = StatsControl.noOfCoins;
 		EnemyNormal10 ai = level.ox.GetComponent<EnemyNormal10>();
+		Object.Destroy(level.archer);
 		ShootAt(level.ox, "ox", "yes");
 		PlayerPrefs.SetString("movin", "yes");
 		level.Wait(0.5f);
