@@ -10,10 +10,7 @@ namespace UnityEngine
 	public enum WrapMode { Default, Once, Loop, PingPong, ClampForever }
 	public enum PlayMode { StopSameLayer, StopAll }
 
-	public class AnimationClip : Object
-	{
-		public float length = 1;
-	}
+	public class AnimationClip : Object { }
 
 	public class AnimationState
 	{
@@ -30,8 +27,7 @@ namespace UnityEngine
 		internal AnimationState Copy() { return (AnimationState)MemberwiseClone(); }
 	}
 
-	/// <summary>Legacy animation: states by name, each created when first used, with its clip's length
-	/// or else one second. Time runs by each state's speed; CrossFade and Blend fade weights.</summary>
+	/// <summary>Legacy animation: states by name, each created when first used, one second long. Time runs by each state's speed; CrossFade and Blend fade weights.</summary>
 	public class Animation : Behaviour, IEnumerable
 	{
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
@@ -44,11 +40,6 @@ namespace UnityEngine
 					states[name] = state = new AnimationState { name = name, length = 1 };
 				return state;
 			}
-		}
-
-		public void AddClip(AnimationClip clip, string newName)
-		{
-			states[newName] = new AnimationState { name = newName, length = clip.length };
 		}
 
 		public bool IsPlaying(string name) { return states.TryGetValue(name, out AnimationState state) && state.playing; }
@@ -148,7 +139,6 @@ namespace UnityEngine
 
 	public class GUITexture : Behaviour
 	{
-		public Texture2D texture { get; set; }
 		public Rect pixelInset { get; set; }
 	}
 
@@ -197,7 +187,6 @@ namespace UnityEngine
 	{
 		public Vector3 point { get; set; }
 		public Vector3 normal { get; set; }
-		public float distance { get; set; }
 		public Collider collider { get; internal set; }
 	}
 
@@ -217,7 +206,7 @@ namespace UnityEngine
 					continue;
 				nearest = t;
 				Vector3 point = ray.origin + ray.direction * t;
-				hitInfo = new RaycastHit { point = point, normal = (point - collider.Centre).normalized, distance = t, collider = collider };
+				hitInfo = new RaycastHit { point = point, normal = (point - collider.Centre).normalized, collider = collider };
 			}
 			return hitInfo.collider != null;
 		}

@@ -46,6 +46,19 @@ public class PlayerTests : LevelTest
 		level.Wait(1);
 		Assert.False(FireButton.ShootAnim);
 		Assert.False(FireButton.general);
+
+		// Mounted, on level 4, the draw is the horse's clip. The archer's slow motion lasts 6 s there.
+		Build(4);
+		StatsControl.noOfArrows = 10;
+		AnimationState horseShoot = level.playerAnimation["IdleHorseBowShoot"];
+		level.Wait(8);
+		Draw();
+		Assert.Equal(0, horseShoot.speed);
+		Assert.True(FireButton.isZero);
+		level.Hold(KeyCode.T);
+		level.Wait(Level.FrameTime);
+		Assert.Equal(1, horseShoot.speed);
+		Assert.Equal(9, StatsControl.noOfArrows);
 	}
 
 	[Fact]
