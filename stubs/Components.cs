@@ -197,7 +197,7 @@ namespace UnityEngine
 		{
 			hitInfo = new RaycastHit();
 			float nearest = float.MaxValue;
-			foreach (Collider collider in Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled))
+			foreach (Collider collider in Engine.Components<Collider>().Where(c => c.enabled))
 			{
 				Vector3 offset = ray.origin - collider.Centre;
 				float b = Vector3.Dot(offset, ray.direction), c = Vector3.Dot(offset, offset) - collider.Radius * collider.Radius;
@@ -217,7 +217,7 @@ namespace UnityEngine
 		public float fieldOfView { get; set; } = 60;
 
 		/// <summary>The enabled camera tagged MainCamera.</summary>
-		public static Camera main { get { return Engine.objects.Where(o => o.activeInHierarchy && o.tag == "MainCamera").Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); } }
+		public static Camera main { get { return Engine.Components<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera"); } }
 
 		/// <summary>A ray from the camera through a point given in 0..1 of the screen's width and height.</summary>
 		public Ray ViewportPointToRay(Vector3 position)
@@ -231,7 +231,7 @@ namespace UnityEngine
 	/// <summary>Flat ground at the height of its object.</summary>
 	public class Terrain : Behaviour
 	{
-		public static Terrain activeTerrain { get { return Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<Terrain>()).FirstOrDefault(t => t != null); } }
+		public static Terrain activeTerrain { get { return Engine.Components<Terrain>().FirstOrDefault(); } }
 		public float SampleHeight(Vector3 worldPosition) { return transform.position.y; }
 	}
 }

@@ -96,7 +96,8 @@ namespace UnityEngine
 			}
 		}
 
-		static List<T> Components<T>()
+		/// <summary>The components of type T on active objects.</summary>
+		internal static List<T> Components<T>()
 		{
 			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
 		}
