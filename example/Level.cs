@@ -119,11 +119,12 @@ public class Level
 			Engine.Frame(FrameTime);
 	}
 
-	/// <summary>Holds a key for one frame.</summary>
-	public void Hold (KeyCode key)
+	/// <summary>Holds a key for the given real seconds, at least one frame.</summary>
+	public void Hold (KeyCode key, float seconds = FrameTime)
 	{
 		Input.keys.Add(key);
-		Engine.Frame(FrameTime);
+		for(int i = 0; i < Math.Max(1, Math.Round(seconds / FrameTime)); i++)
+			Engine.Frame(FrameTime);
 		Input.keys.Clear();
 	}
 

@@ -136,10 +136,18 @@ namespace UnityEngine
 				methods[(type, message)] = method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if (method == null)
 				return false;
-			object result = method.Invoke(behaviour, method.GetParameters().Length == 1 ? new[] { argument } : null);
+			object result;
+			try { result = method.Invoke(behaviour, method.GetParameters().Length == 1 ? new[] { argument } : null); }
+			catch (TargetInvocationException e) { Fail(behaviour, message, e.InnerException); return true; }
 			if (result is IEnumerator routine)
 				Resume(behaviour, routine);
 			return true;
+		}
+
+		/// <summary>As Unity does, a script's exception is logged as one line and the frame goes on.</summary>
+		static void Fail(MonoBehaviour behaviour, string message, Exception e)
+		{
+			Log(e.GetType().Name + ": " + e.Message + " in " + behaviour.GetType().Name + "." + message);
 		}
 
 		internal static void Schedule(MonoBehaviour target, string method, IEnumerator routine, float delay, float repeat)
@@ -149,7 +157,10 @@ namespace UnityEngine
 
 		internal static void Resume(MonoBehaviour target, IEnumerator routine)
 		{
-			if (routine.MoveNext())
+			bool more;
+			try { more = routine.MoveNext(); }
+			catch (Exception e) { Fail(target, "coroutine", e); return; }
+			if (more)
 				Schedule(target, null, routine, routine.Current is WaitForSeconds wait ? wait.seconds : 0, -1);
 		}
 

@@ -105,7 +105,7 @@ namespace UnityEngine
 		static float Degrees(double radians)
 		{
 			double d = radians * 180 / Math.PI % 360;
-			return (float)(d < 0 ? d + 360 : d);
+			return (float)(d < 0 ? d + 360 : d + 0.0); // + 0.0 turns -0 into 0
 		}
 
 		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }

@@ -11,9 +11,11 @@ public abstract class LevelTest
 	protected Level level;
 	protected StringWriter seen = new StringWriter();
 
-	/// <summary>Builds the level with no weapon bought and no zoom, as a new game has them.</summary>
+	/// <summary>Builds the level with no weapon bought and no zoom, as a new game has them, on the
+	/// player platform.</summary>
 	protected Level Build (int number)
 	{
+		Application.platform = RuntimePlatform.LinuxPlayer;
 		Store.weaponCount = 0;
 		GameController.isSnipper = false;
 		level = Level.Build(number);

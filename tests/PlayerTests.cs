@@ -125,6 +125,23 @@ public class PlayerTests : LevelTest
 		Assert.Equal(1, level.playerAnimation["shoot"].speed);
 	}
 
+	[Fact]
+	public void LeftCtrlHeldDrawsAndHoldsTheBowOnlyOnTheEditor ()
+	{
+		Build(3);
+		Application.platform = RuntimePlatform.WindowsEditor;
+		level.Wait(3.2f);
+		level.Hold(KeyCode.LeftControl, 1.5f);
+		Assert.True(level.playerAnimation.IsPlaying("shoot"));
+		Assert.Equal(0, level.playerAnimation["shoot"].speed);
+		Assert.True(FireButton.isZero);
+
+		Build(3);
+		level.Wait(3.2f);
+		level.Hold(KeyCode.LeftControl, 1.5f);
+		Assert.False(level.playerAnimation.IsPlaying("shoot"));
+	}
+
 	/// <summary>Puts an enemy in the aim line ahead, draws and releases the shot at it, with the
 	/// flag that the game's other scripts set for such a hit.</summary>
 	void ShootAt (GameObject enemy, string flag, string value)
