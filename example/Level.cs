@@ -123,8 +123,7 @@ public class Level
 	public void Hold (KeyCode key, float seconds = FrameTime)
 	{
 		Input.keys.Add(key);
-		for(int i = 0; i < Math.Max(1, Math.Round(seconds / FrameTime)); i++)
-			Engine.Frame(FrameTime);
+		Wait(Math.Max(seconds, FrameTime));
 		Input.keys.Clear();
 	}
 
