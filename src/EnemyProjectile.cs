@@ -120,7 +120,7 @@ public class EnemyProjectile : MonoBehaviour
 	public virtual void playerHitFalse  (){
 		if(Application.loadedLevel != 4)
 			FireButton.isStringSound = true;
-		GameController.getHit = true;
+		GameController.getHit = false;
 		FireButton.general = false;
 		FireButton.check = true;
 		playerHit = false;

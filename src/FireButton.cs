@@ -118,6 +118,7 @@ public class FireButton : MonoBehaviour
     public Animation playerA;
     public GameObject horseOfPlayer;
     public static bool isHitOne;
+    private Collider hitOneCollider;
     /// <summary>
     /// True from the release press until generalfalse runs. checkHit only resolves hits while it is
     /// set.
@@ -755,6 +756,7 @@ public class FireButton : MonoBehaviour
                 isHitOne = true;
                 if (staghealth1 > 0)
                 {
+                    hitOneCollider = hit1.collider;
                     base.Invoke("getHitSetting", 0.7f);
                 }
                 if (staghealth1 <= 0)
@@ -829,16 +831,16 @@ public class FireButton : MonoBehaviour
     }
 
     /// <summary>
-    /// Delayed recovery after a non-fatal ox hit. It re-enables the AI on hit1 as it stands 0.7 s
-    /// later, which may be a different collider if the aim has moved.
+    /// Delayed recovery after a non-fatal ox hit. It re-enables the AI on the ox that was hit, 0.7 s
+    /// later, wherever the aim has moved since.
     /// </summary>
     public virtual void getHitSetting()
     {
         if (isHitOne)
         {
-            ((PatrolBehaviornewlivemenu)hit1.collider.gameObject.GetComponent(typeof(PatrolBehaviornewlivemenu))).enabled = true;
-            ((EnemyNormal10)hit1.collider.gameObject.GetComponent(typeof(EnemyNormal10))).enabled = true;
-            hit1.collider.gameObject.GetComponent<Animation>().CrossFade("runWeapon", 0.2f, PlayMode.StopAll);
+            ((PatrolBehaviornewlivemenu)hitOneCollider.gameObject.GetComponent(typeof(PatrolBehaviornewlivemenu))).enabled = true;
+            ((EnemyNormal10)hitOneCollider.gameObject.GetComponent(typeof(EnemyNormal10))).enabled = true;
+            hitOneCollider.gameObject.GetComponent<Animation>().CrossFade("runWeapon", 0.2f, PlayMode.StopAll);
             isHitOne = false;
         }
     }

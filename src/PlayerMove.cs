@@ -81,7 +81,7 @@ public class PlayerMove : MonoBehaviour
 		}
 		if(gameObject.GetComponent<Animation>().IsPlaying("runBow"))
 		{
-			GetComponent<AudioSource>().clip=soundWalk;
+			GetComponent<AudioSource>().clip=soundrun;
 			if(checkSound)
 			{
 				GetComponent<AudioSource>().Play();
@@ -122,7 +122,7 @@ public class PlayerMove : MonoBehaviour
 		trans4=true;
 		trans3=false;
 		gameObject.GetComponent<Animation>().CrossFade("runBow",0.2f,PlayMode.StopAll);
-		GetComponent<AudioSource>().clip=soundWalk;
+		GetComponent<AudioSource>().clip=soundrun;
 		if(checkSound)
 		{
 			GetComponent<AudioSource>().Play();

@@ -32,7 +32,9 @@ public class PlayerSword : MonoBehaviour
 				if(PlayerPrefs.GetString("MusicOn")=="True")
 					AudioSource.PlayClipAtPoint(ArcherDeathSound,other.gameObject.transform.position,10);
 				bloodEffectStag=Instantiate(prefebBlood,other.gameObject.transform.position+new Vector3(0,1,0),other.gameObject.transform.rotation);
+				Destroy(bloodEffectStag,3);
 				bloodEffectStag=Instantiate(prefebBlood,other.gameObject.transform.position+new Vector3(0,1,0),other.gameObject.transform.rotation);
+				Destroy(bloodEffectStag,3);
 				bloodEffectStag=Instantiate(prefebBlood,other.gameObject.transform.position+new Vector3(0,1,0),other.gameObject.transform.rotation);
 				Destroy(bloodEffectStag,3);
 				// With the collider off, the dying body cannot trigger again, so coins are not

@@ -132,6 +132,7 @@ public class EnemyTests : LevelTest
 		Near(level.player.transform.position + Vector3.up, GameObject.Find("Blood(Clone)").transform.position);
 		level.Wait(0.9f);
 		Assert.False(EnemyProjectile.playerHit);
+		Assert.False(GameController.getHit);
 		level.Wait(0.1f);
 		Assert.Null(GameObject.Find("Blood(Clone)"));
 		level.Wait(2.2f);

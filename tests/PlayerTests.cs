@@ -191,6 +191,8 @@ public class PlayerTests : LevelTest
 		Assert.False(ai.enabled);
 		Assert.Equal("no", PlayerPrefs.GetString("movin"));
 		Assert.Equal(coins + 200, StatsControl.noOfCoins);
+		// The aim moves off the ox before its AI comes back.
+		level.ox.transform.position += new Vector3(10, 0, 0);
 		level.Wait(0.3f);
 		Assert.True(ai.enabled);
 		level.Wait(0.5f);
@@ -296,6 +298,7 @@ public class PlayerTests : LevelTest
 		Assert.True(level.spider.GetComponent<Animation>().IsPlaying("deathAggressive"));
 		level.Wait(3);
 		Assert.True(level.ox == null);
+		Assert.Null(GameObject.Find("Blood(Clone)"));
 	}
 
 	[Fact]
