@@ -72,7 +72,7 @@ public class EnemyNormal10 : MonoBehaviour
 		if(dist<2.5)
 		{
 			isTrigger = true;
-			(gameObject.GetComponent("PatrolBehaviornewlivemenu") as PatrolBehaviornewlivemenu).enabled = false;	
+			gameObject.GetComponent<PatrolBehaviornewlivemenu>().enabled = false;	
 			if(isSwing == true)
 			{
 				if(!GetComponent<Animation>().IsPlaying("ARCH_Dying"))
@@ -89,14 +89,14 @@ public class EnemyNormal10 : MonoBehaviour
 				// chases when outside attack range.
 				if(Application.loadedLevel==5 && dist<= distCheck)
 				{
-					(gameObject.GetComponent("PatrolBehaviornewlivemenu") as PatrolBehaviornewlivemenu).enabled = true;	
+					gameObject.GetComponent<PatrolBehaviornewlivemenu>().enabled = true;	
 
 					GetComponent<Animation>().Blend ("runWeapon", 0.3f, 0.3f);
 				}else
 				{
 					if(Application.loadedLevel!=5)
 					{
-						(gameObject.GetComponent("PatrolBehaviornewlivemenu") as PatrolBehaviornewlivemenu).enabled = true;	
+						gameObject.GetComponent<PatrolBehaviornewlivemenu>().enabled = true;	
 
 						GetComponent<Animation>().Blend ("runWeapon", 0.3f, 0.3f);
 					}

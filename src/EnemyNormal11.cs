@@ -44,7 +44,7 @@ public class EnemyNormal11 : MonoBehaviour
 		if(dist<2)
 		{
 			isTrigger = true;
-			(gameObject.GetComponent("PatrolBehaviornewlivemenu") as PatrolBehaviornewlivemenu).enabled = false;	
+			gameObject.GetComponent<PatrolBehaviornewlivemenu>().enabled = false;	
 			if(isSwing == true)
 			{
 				if(!GetComponent<Animation>().IsPlaying("ARCH_Dying"))
@@ -61,7 +61,7 @@ public class EnemyNormal11 : MonoBehaviour
 				// the patrol is left as it is.
 				if(Application.loadedLevel==3 && dist<=18)
 				{
-					(gameObject.GetComponent("PatrolBehaviornewlivemenu") as PatrolBehaviornewlivemenu).enabled = true;	
+					gameObject.GetComponent<PatrolBehaviornewlivemenu>().enabled = true;	
 					GetComponent<Animation>()["ARCH_Run"].speed=1.3f;
 					GetComponent<Animation>().Blend ("ARCH_Run", 0.3f, 0.3f);
 				}

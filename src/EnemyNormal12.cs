@@ -48,7 +48,7 @@ public class EnemyNormal12 : MonoBehaviour
 		if(dist<2)
 		{
 			isTrigger = true;
-			(gameObject.GetComponent("PatrolBehaviornewlivemenu") as PatrolBehaviornewlivemenu).enabled = false;	
+			gameObject.GetComponent<PatrolBehaviornewlivemenu>().enabled = false;	
 			if(isSwing == true)
 			{
 				if(!GetComponent<Animation>().IsPlaying("ARCH_Dying"))
@@ -65,7 +65,7 @@ public class EnemyNormal12 : MonoBehaviour
 				// so a dist1 below 2 means the enemy never resumes chasing.
 				if(dist<=dist1)
 				{
-					(gameObject.GetComponent("PatrolBehaviornewlivemenu") as PatrolBehaviornewlivemenu).enabled = true;	
+					gameObject.GetComponent<PatrolBehaviornewlivemenu>().enabled = true;	
 
 					GetComponent<Animation>()["run_normal"].speed=1.3f;
 					GetComponent<Animation>().Blend ("run_normal", 0.3f, 0.3f);

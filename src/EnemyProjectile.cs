@@ -70,7 +70,7 @@ public class EnemyProjectile : MonoBehaviour
 			// The collider is disabled first, so one arrow registers at most one hit.
 			gameObject.GetComponent<Collider>().enabled = false;
 		
-			((FireButton) GameObject.Find("_FireButton").GetComponent(typeof(FireButton))).zoomin();
+			GameObject.Find("_FireButton").GetComponent<FireButton>().zoomin();
 
             // Hit sounds play only while health is above zero.
             if (GameController.MAX_HEALTH > 0)
@@ -88,9 +88,9 @@ public class EnemyProjectile : MonoBehaviour
             // Blood spawns 2.2 units above the player when mounted and 1 unit above otherwise. It
             // is destroyed after 1 second.
             if (FireButton.enableHorse)
-                newRag = Instantiate(bloodPrefab, GameObject.Find("ArcherPlayer").transform.position + new Vector3(0, 2.2f, 0), GameObject.Find("ArcherPlayer").transform.rotation) as GameObject;
+                newRag = Instantiate(bloodPrefab, GameObject.Find("ArcherPlayer").transform.position + new Vector3(0, 2.2f, 0), GameObject.Find("ArcherPlayer").transform.rotation);
             else
-                newRag = Instantiate(bloodPrefab, GameObject.Find("ArcherPlayer").transform.position + new Vector3(0, 1f, 0), GameObject.Find("ArcherPlayer").transform.rotation) as GameObject;
+                newRag = Instantiate(bloodPrefab, GameObject.Find("ArcherPlayer").transform.position + new Vector3(0, 1f, 0), GameObject.Find("ArcherPlayer").transform.rotation);
             
 			playerHit = true;
 			Destroy(newRag,1);

@@ -255,24 +255,24 @@ public class FireButton : MonoBehaviour
         this.startFireSound = true;
         // Button rects are fractions of the screen, and their heights use Screen.width so they
         // stay square-ish. At 1280x800 the fire rect is x 1062.4, y 8, width 179.2, height 153.6.
-        this.rectFire = new Rect((float)((float)Screen.width * 0.83f), (float)((float)Screen.height * 0.01f), (float)((float)Screen.width * 0.14f), (float)((float)Screen.width * 0.12f));
-        this.rectJump = new Rect((float)((float)Screen.width * 0.85f), (float)((float)Screen.height * 0.25f), (float)((float)Screen.width * 0.1f), (float)((float)Screen.width * 0.1f));
-        this.rectWeapon = new Rect((float)((float)Screen.width * 0.8f), (float)((float)Screen.height * 0.65f), (float)((float)Screen.width * 0.1f), (float)((float)Screen.width * 0.1f));
+        this.rectFire = new Rect(Screen.width * 0.83f, Screen.height * 0.01f, Screen.width * 0.14f, Screen.width * 0.12f);
+        this.rectJump = new Rect(Screen.width * 0.85f, Screen.height * 0.25f, Screen.width * 0.1f, Screen.width * 0.1f);
+        this.rectWeapon = new Rect(Screen.width * 0.8f, Screen.height * 0.65f, Screen.width * 0.1f, Screen.width * 0.1f);
         // Rect is a struct. pixelInset has to be copied, edited and assigned back, one field at a
         // time. Assigning to a field of the returned copy would not change the texture.
-        float num0 = (float)((float)Screen.width * 0.8f);
+        float num0 = Screen.width * 0.8f;
         Rect rect = base.GetComponent<GUITexture>().pixelInset;
         rect.x = num0;
         base.GetComponent<GUITexture>().pixelInset = rect;
-        float num = (float)((float)Screen.height * 0.1f);
+        float num = Screen.height * 0.1f;
         Rect rect3 = base.GetComponent<GUITexture>().pixelInset;
         rect3.y = num;
         base.GetComponent<GUITexture>().pixelInset = rect3;
-        float num2 = (float)((float)Screen.width * 0.1f);
+        float num2 = Screen.width * 0.1f;
         Rect rect5 = base.GetComponent<GUITexture>().pixelInset;
         rect5.width = num2;
         base.GetComponent<GUITexture>().pixelInset = rect5;
-        float num3 = (float)((float)Screen.width * 0.1f);
+        float num3 = Screen.width * 0.1f;
         Rect rect7 = base.GetComponent<GUITexture>().pixelInset;
         rect7.height = num3;
         base.GetComponent<GUITexture>().pixelInset = rect7;
@@ -620,8 +620,8 @@ public class FireButton : MonoBehaviour
         // GUI is authored for 1280x800. The matrix scales it to the real screen; at 1920x1200 both
         // factors are 1.5. It is set at the end, so it affects GUI drawn after this point and on
         // later events.
-        float x = ((float)Screen.width) / this.native_width;
-        float y = ((float)Screen.height) / this.native_height;
+        float x = Screen.width / this.native_width;
+        float y = Screen.height / this.native_height;
         GUI.matrix = Matrix4x4.TRS(new Vector3(0f, 0f, 0f), Quaternion.identity, new Vector3(x, y, 1f));
     }
 
@@ -697,20 +697,20 @@ public class FireButton : MonoBehaviour
                     AudioSource.PlayClipAtPoint(this.ArcherDeathSound, hit1.collider.gameObject.transform.position, 10f);
                 }
                 // Blood is spawned at the hit point and destroyed after 3 s.
-                this.bloodEffectStag = (GameObject)UnityEngine.Object.Instantiate(this.prefebBlood, hit1.point + new Vector3(0f, 0f, 0f), base.transform.rotation);
+                this.bloodEffectStag = UnityEngine.Object.Instantiate(this.prefebBlood, hit1.point + new Vector3(0f, 0f, 0f), base.transform.rotation);
                 UnityEngine.Object.Destroy(bloodEffectStag, 3f);
                 isHitOne = true;
-                ((CapsuleCollider)hit1.collider.gameObject.GetComponent(typeof(CapsuleCollider))).enabled = false;
+                hit1.collider.gameObject.GetComponent<CapsuleCollider>().enabled = false;
                 // swordMan, AncientWarrior and DobermannLP use the live-menu patrol script. Every
                 // other enemy must carry both PatrolBehaviornew and ArcherEnemyAI.
                 if (((hit1.collider.gameObject.name != "swordMan") && (hit1.collider.gameObject.name != "AncientWarrior")) && (hit1.collider.gameObject.name != "DobermannLP"))
                 {
-                    ((PatrolBehaviornew)hit1.collider.gameObject.GetComponent(typeof(PatrolBehaviornew))).enabled = false;
-                    ((ArcherEnemyAI)hit1.collider.gameObject.GetComponent(typeof(ArcherEnemyAI))).enabled = false;
+                    hit1.collider.gameObject.GetComponent<PatrolBehaviornew>().enabled = false;
+                    hit1.collider.gameObject.GetComponent<ArcherEnemyAI>().enabled = false;
                 }
                 else
                 {
-                    ((PatrolBehaviornewlivemenu)hit1.collider.gameObject.GetComponent(typeof(PatrolBehaviornewlivemenu))).enabled = false;
+                    hit1.collider.gameObject.GetComponent<PatrolBehaviornewlivemenu>().enabled = false;
                 }
                 // Freeze vertical movement so the body does not drop or float during the death
                 // clip.
@@ -750,7 +750,7 @@ public class FireButton : MonoBehaviour
                 {
                     AudioSource.PlayClipAtPoint(this.oxDeathSound, hit1.collider.gameObject.transform.position, 10f);
                 }
-                this.bloodEffectStag = (GameObject)UnityEngine.Object.Instantiate(this.prefebBlood, hit1.point + new Vector3(0f, 0f, 0f), base.transform.rotation);
+                this.bloodEffectStag = UnityEngine.Object.Instantiate(this.prefebBlood, hit1.point + new Vector3(0f, 0f, 0f), base.transform.rotation);
                 UnityEngine.Object.Destroy(bloodEffectStag, 3f);
                 staghealth1--;
                 isHitOne = true;
@@ -761,9 +761,9 @@ public class FireButton : MonoBehaviour
                 }
                 if (staghealth1 <= 0)
                 {
-                    ((CapsuleCollider)hit1.collider.gameObject.GetComponent(typeof(CapsuleCollider))).enabled = false;
-                    ((PatrolBehaviornewlivemenu)hit1.collider.gameObject.GetComponent(typeof(PatrolBehaviornewlivemenu))).enabled = false;
-                    ((EnemyNormal10)hit1.collider.gameObject.GetComponent(typeof(EnemyNormal10))).enabled = false;
+                    hit1.collider.gameObject.GetComponent<CapsuleCollider>().enabled = false;
+                    hit1.collider.gameObject.GetComponent<PatrolBehaviornewlivemenu>().enabled = false;
+                    hit1.collider.gameObject.GetComponent<EnemyNormal10>().enabled = false;
                     hit1.collider.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionY;
                     hit1.collider.gameObject.GetComponent<Animation>()["ARCH_Dying"].layer = 0x68;
                     hit1.collider.gameObject.GetComponent<Animation>()["ARCH_Dying"].speed = 0.7f;
@@ -778,8 +778,8 @@ public class FireButton : MonoBehaviour
                 }
                 else
                 {
-                    ((PatrolBehaviornewlivemenu)hit1.collider.gameObject.GetComponent(typeof(PatrolBehaviornewlivemenu))).enabled = false;
-                    ((EnemyNormal10)hit1.collider.gameObject.GetComponent(typeof(EnemyNormal10))).enabled = false;
+                    hit1.collider.gameObject.GetComponent<PatrolBehaviornewlivemenu>().enabled = false;
+                    hit1.collider.gameObject.GetComponent<EnemyNormal10>().enabled = false;
                     hit1.collider.gameObject.GetComponent<Animation>().CrossFade("getHit", 0.2f, PlayMode.StopAll);
                 }
             }
@@ -838,8 +838,8 @@ public class FireButton : MonoBehaviour
     {
         if (isHitOne)
         {
-            ((PatrolBehaviornewlivemenu)hitOneCollider.gameObject.GetComponent(typeof(PatrolBehaviornewlivemenu))).enabled = true;
-            ((EnemyNormal10)hitOneCollider.gameObject.GetComponent(typeof(EnemyNormal10))).enabled = true;
+            hitOneCollider.gameObject.GetComponent<PatrolBehaviornewlivemenu>().enabled = true;
+            hitOneCollider.gameObject.GetComponent<EnemyNormal10>().enabled = true;
             hitOneCollider.gameObject.GetComponent<Animation>().CrossFade("runWeapon", 0.2f, PlayMode.StopAll);
             isHitOne = false;
         }
@@ -1334,7 +1334,7 @@ public class FireButton : MonoBehaviour
     /// </summary>
     public virtual IEnumerator lastArrow()
     {
-        yield return (object)new WaitForSeconds(1f);
+        yield return new WaitForSeconds(1f);
         this.currentArrow = 0;
         int index = 0;
         while (index < this.arrows.Length)

@@ -32,7 +32,7 @@ public class swordHit : MonoBehaviour {
 		FireButton.general = false;
 		FireButton.check = true;
 		FireButton.isSpeedOne = true;
-		(GameObject.Find ("ArcherPlayer").GetComponent ("Animation") as Animation) ["shoot"].speed = 1;
+		GameObject.Find ("ArcherPlayer").GetComponent<Animation> () ["shoot"].speed = 1;
 		playerHi = false;
 	}
 }
