@@ -278,10 +278,10 @@ public class FireButton : MonoBehaviour
         base.GetComponent<GUITexture>().pixelInset = rect7;
         // In the legacy Animation system a higher layer wins the blend. These clips get layers 31,
         // 59, 80 and 81 so the attack and standing clips override base-layer movement.
-        GameObject.Find("ArcherPlayer").GetComponent<Animation>()[this.attackPlayerWithBowAnim.name].layer = 0x1f;
-        GameObject.Find("ArcherPlayer").GetComponent<Animation>()[this.PlayerAttackWithBowAnim.name].layer = 0x3b;
+        GameObject.Find("ArcherPlayer").GetComponent<Animation>()[this.attackPlayerWithBowAnim.name].layer = 31;
+        GameObject.Find("ArcherPlayer").GetComponent<Animation>()[this.PlayerAttackWithBowAnim.name].layer = 59;
         GameObject.Find("ArcherPlayer").GetComponent<Animation>()[this.tempStandingAnim.name].layer = 80;
-        GameObject.Find("ArcherPlayer").GetComponent<Animation>()[this.tempHorseAttackAnim.name].layer = 0x51;
+        GameObject.Find("ArcherPlayer").GetComponent<Animation>()[this.tempHorseAttackAnim.name].layer = 81;
         // Capture the quiver poses before any draw moves an arrow. Later restores rely on these
         // being the untouched rest poses.
         this.arrowsQuiverPosition = new Vector3[this.arrows.Length];
@@ -600,7 +600,7 @@ public class FireButton : MonoBehaviour
                         Quaternion quaternion3 = this.arrows[this.currentArrow].transform.localRotation;
                         quaternion3.eulerAngles = vector3;
                         this.arrows[this.currentArrow].transform.localRotation = quaternion3;
-                        this.arrows[this.currentArrow].transform.localScale = new Vector3(1f, 1f, 1f);
+                        this.arrows[this.currentArrow].transform.localScale = Vector3.one;
                         this.arrows[this.currentArrow].GetComponent<Renderer>().enabled = false;
                     }
                 }
@@ -612,7 +612,7 @@ public class FireButton : MonoBehaviour
                     Quaternion quaternion4 = this.arrows[this.currentArrow].transform.localRotation;
                     quaternion4.eulerAngles = vector4;
                     this.arrows[this.currentArrow].transform.localRotation = quaternion4;
-                    this.arrows[this.currentArrow].transform.localScale = new Vector3(1f, 1f, 1f);
+                    this.arrows[this.currentArrow].transform.localScale = Vector3.one;
                     this.arrows[this.currentArrow].GetComponent<Renderer>().enabled = false;
                 }
             }
@@ -622,7 +622,7 @@ public class FireButton : MonoBehaviour
         // later events.
         float x = Screen.width / this.native_width;
         float y = Screen.height / this.native_height;
-        GUI.matrix = Matrix4x4.TRS(new Vector3(0f, 0f, 0f), Quaternion.identity, new Vector3(x, y, 1f));
+        GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(x, y, 1f));
     }
 
     /// <summary>
@@ -697,7 +697,7 @@ public class FireButton : MonoBehaviour
                     AudioSource.PlayClipAtPoint(this.ArcherDeathSound, hit1.collider.gameObject.transform.position, 10f);
                 }
                 // Blood is spawned at the hit point and destroyed after 3 s.
-                this.bloodEffectStag = UnityEngine.Object.Instantiate(this.prefebBlood, hit1.point + new Vector3(0f, 0f, 0f), base.transform.rotation);
+                this.bloodEffectStag = UnityEngine.Object.Instantiate(this.prefebBlood, hit1.point, base.transform.rotation);
                 UnityEngine.Object.Destroy(bloodEffectStag, 3f);
                 isHitOne = true;
                 hit1.collider.gameObject.GetComponent<CapsuleCollider>().enabled = false;
@@ -717,7 +717,7 @@ public class FireButton : MonoBehaviour
                 hit1.collider.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionY;
                 // Layer 104 puts the death clip above every layer set in Start. ClampForever holds
                 // the last frame until the object is destroyed.
-                hit1.collider.gameObject.GetComponent<Animation>()["ARCH_Dying"].layer = 0x68;
+                hit1.collider.gameObject.GetComponent<Animation>()["ARCH_Dying"].layer = 104;
                 hit1.collider.gameObject.GetComponent<Animation>()["ARCH_Dying"].speed = 0.7f;
                 hit1.collider.gameObject.GetComponent<Animation>()["ARCH_Dying"].wrapMode = WrapMode.ClampForever;
                 hit1.collider.gameObject.GetComponent<Animation>().CrossFade("ARCH_Dying", 0.2f, PlayMode.StopAll);
@@ -750,7 +750,7 @@ public class FireButton : MonoBehaviour
                 {
                     AudioSource.PlayClipAtPoint(this.oxDeathSound, hit1.collider.gameObject.transform.position, 10f);
                 }
-                this.bloodEffectStag = UnityEngine.Object.Instantiate(this.prefebBlood, hit1.point + new Vector3(0f, 0f, 0f), base.transform.rotation);
+                this.bloodEffectStag = UnityEngine.Object.Instantiate(this.prefebBlood, hit1.point, base.transform.rotation);
                 UnityEngine.Object.Destroy(bloodEffectStag, 3f);
                 staghealth1--;
                 isHitOne = true;
@@ -765,7 +765,7 @@ public class FireButton : MonoBehaviour
                     hit1.collider.gameObject.GetComponent<PatrolBehaviornewlivemenu>().enabled = false;
                     hit1.collider.gameObject.GetComponent<EnemyNormal10>().enabled = false;
                     hit1.collider.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionY;
-                    hit1.collider.gameObject.GetComponent<Animation>()["ARCH_Dying"].layer = 0x68;
+                    hit1.collider.gameObject.GetComponent<Animation>()["ARCH_Dying"].layer = 104;
                     hit1.collider.gameObject.GetComponent<Animation>()["ARCH_Dying"].speed = 0.7f;
                     hit1.collider.gameObject.GetComponent<Animation>()["ARCH_Dying"].wrapMode = WrapMode.ClampForever;
                     hit1.collider.gameObject.GetComponent<Animation>().CrossFade("ARCH_Dying", 0.2f, PlayMode.StopAll);
@@ -878,8 +878,8 @@ public class FireButton : MonoBehaviour
     public virtual void playIdleNowTrue()
     {
         playIdleNow = true;
-        GameObject.Find("ArcherPlayer").transform.localPosition = new Vector3(0f, 0f, 0f);
-        GameObject.Find("ArcherPlayer").transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+        GameObject.Find("ArcherPlayer").transform.localPosition = Vector3.zero;
+        GameObject.Find("ArcherPlayer").transform.localEulerAngles = Vector3.zero;
     }
 
     public virtual void ZoomCameraTrue()
