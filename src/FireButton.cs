@@ -66,8 +66,8 @@ public class FireButton : MonoBehaviour
     public Texture2D WeaponChangeTexture;
     public Texture2D FireNot;
     public static bool isZero;
-    private float SW;
-    private float SH;
+    private float screenWidth;
+    private float screenHeight;
     private Rect rectFire;
     public AnimationClip shootFrontPlayerAnim;
     public AnimationClip attackPlayerWithoutWeaponAnim1;
@@ -193,12 +193,13 @@ public class FireButton : MonoBehaviour
     public static bool ShootAnim;
 
     /// <summary>
-    /// Field defaults run at construction. SW and SH read the screen size here, before Start.
+    /// Field defaults run at construction. screenWidth and screenHeight read the screen size here,
+    /// before Start.
     /// </summary>
     public FireButton()
     {
-        this.SW = Screen.width;
-        this.SH = Screen.height;
+        this.screenWidth = Screen.width;
+        this.screenHeight = Screen.height;
         this.native_width = 1280f;
         this.native_height = 800f;
         this.forRandomAttack = 1;
@@ -258,24 +259,14 @@ public class FireButton : MonoBehaviour
         this.rectFire = new Rect(Screen.width * 0.83f, Screen.height * 0.01f, Screen.width * 0.14f, Screen.width * 0.12f);
         this.rectJump = new Rect(Screen.width * 0.85f, Screen.height * 0.25f, Screen.width * 0.1f, Screen.width * 0.1f);
         this.rectWeapon = new Rect(Screen.width * 0.8f, Screen.height * 0.65f, Screen.width * 0.1f, Screen.width * 0.1f);
-        // Rect is a struct. pixelInset has to be copied, edited and assigned back, one field at a
-        // time. Assigning to a field of the returned copy would not change the texture.
-        float num0 = Screen.width * 0.8f;
-        Rect rect = base.GetComponent<GUITexture>().pixelInset;
-        rect.x = num0;
-        base.GetComponent<GUITexture>().pixelInset = rect;
-        float num = Screen.height * 0.1f;
-        Rect rect3 = base.GetComponent<GUITexture>().pixelInset;
-        rect3.y = num;
-        base.GetComponent<GUITexture>().pixelInset = rect3;
-        float num2 = Screen.width * 0.1f;
-        Rect rect5 = base.GetComponent<GUITexture>().pixelInset;
-        rect5.width = num2;
-        base.GetComponent<GUITexture>().pixelInset = rect5;
-        float num3 = Screen.width * 0.1f;
-        Rect rect7 = base.GetComponent<GUITexture>().pixelInset;
-        rect7.height = num3;
-        base.GetComponent<GUITexture>().pixelInset = rect7;
+        // Rect is a struct. pixelInset has to be copied, edited and assigned back. Assigning to a
+        // field of the returned copy would not change the texture.
+        Rect inset = base.GetComponent<GUITexture>().pixelInset;
+        inset.x = Screen.width * 0.8f;
+        inset.y = Screen.height * 0.1f;
+        inset.width = Screen.width * 0.1f;
+        inset.height = Screen.width * 0.1f;
+        base.GetComponent<GUITexture>().pixelInset = inset;
         // In the legacy Animation system a higher layer wins the blend. These clips get layers 31,
         // 59, 80 and 81 so the attack and standing clips override base-layer movement.
         GameObject.Find("ArcherPlayer").GetComponent<Animation>()[this.attackPlayerWithBowAnim.name].layer = 31;
@@ -347,13 +338,13 @@ public class FireButton : MonoBehaviour
                     IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.animcheck);
                     while (enumerator.MoveNext())
                     {
-                        object obj2 = enumerator.Current;
-                        if (!(obj2 is AnimationState))
+                        object current = enumerator.Current;
+                        if (!(current is AnimationState))
                         {
-                            obj2 = RuntimeServices.Coerce(obj2, typeof(AnimationState));
+                            current = RuntimeServices.Coerce(current, typeof(AnimationState));
                         }
-                        AnimationState state = (AnimationState)obj2;
-                        if (!(state.name != "shoot"))
+                        AnimationState state = (AnimationState)current;
+                        if (state.name == "shoot")
                         {
                             state.speed = 1f;
                             UnityRuntimeServices.Update(enumerator, state);
@@ -366,19 +357,19 @@ public class FireButton : MonoBehaviour
             {
                 ShootAnim = false;
                 control = false;
-                IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(this.animcheck);
-                while (enumerator2.MoveNext())
+                IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.animcheck);
+                while (enumerator.MoveNext())
                 {
-                    object obj3 = enumerator2.Current;
-                    if (!(obj3 is AnimationState))
+                    object current = enumerator.Current;
+                    if (!(current is AnimationState))
                     {
-                        obj3 = RuntimeServices.Coerce(obj3, typeof(AnimationState));
+                        current = RuntimeServices.Coerce(current, typeof(AnimationState));
                     }
-                    AnimationState state2 = (AnimationState)obj3;
-                    if (!(state2.name != "IdleHorseBowShoot"))
+                    AnimationState state = (AnimationState)current;
+                    if (state.name == "IdleHorseBowShoot")
                     {
-                        state2.speed = 1f;
-                        UnityRuntimeServices.Update(enumerator2, state2);
+                        state.speed = 1f;
+                        UnityRuntimeServices.Update(enumerator, state);
                         SS4Cam = 1;
                     }
                 }
@@ -419,10 +410,10 @@ public class FireButton : MonoBehaviour
             }
             // These vectors feed only the debug lines. The raycast below refreshes hit1 for the
             // next frame's checkHit.
-            Vector3 vector = FireButton.hit1.point - this.player1;
-            Vector3 vector2 = Vector3.Reflect(vector, FireButton.hit1.normal);
-            Debug.DrawLine(this.player1, FireButton.hit1.point, Color.green);
-            Debug.DrawRay(FireButton.hit1.point, vector2, Color.red);
+            Vector3 aimDirection = hit1.point - this.player1;
+            Vector3 reflection = Vector3.Reflect(aimDirection, hit1.normal);
+            Debug.DrawLine(this.player1, hit1.point, Color.green);
+            Debug.DrawRay(hit1.point, reflection, Color.red);
             Physics.Raycast(this.ray1, out hit1);
         }
         // While ShootAnim is set, the draw animation is driven every frame. AttackWithBowNoHorse
@@ -505,9 +496,8 @@ public class FireButton : MonoBehaviour
                 {
                     this.arrows[this.currentArrow].transform.parent = this.quiver;
                     this.arrows[this.currentArrow].transform.localPosition = this.tempArrowPos;
-                    Vector3 eulerAngles = this.tempArrowRot;
                     Quaternion localRotation = this.arrows[this.currentArrow].transform.localRotation;
-                    localRotation.eulerAngles = eulerAngles;
+                    localRotation.eulerAngles = this.tempArrowRot;
                     this.arrows[this.currentArrow].transform.localRotation = localRotation;
                     this.arrows[this.currentArrow].transform.localScale = new Vector3(1.4f, 1.5f, 1f);
                     this.arrows[this.currentArrow].GetComponent<Renderer>().enabled = false;
@@ -517,10 +507,9 @@ public class FireButton : MonoBehaviour
             {
                 this.arrows[this.currentArrow].transform.parent = this.quiver;
                 this.arrows[this.currentArrow].transform.localPosition = this.tempArrowPos;
-                Vector3 vector2 = this.tempArrowRot;
-                Quaternion quaternion2 = this.arrows[this.currentArrow].transform.localRotation;
-                quaternion2.eulerAngles = vector2;
-                this.arrows[this.currentArrow].transform.localRotation = quaternion2;
+                Quaternion localRotation = this.arrows[this.currentArrow].transform.localRotation;
+                localRotation.eulerAngles = this.tempArrowRot;
+                this.arrows[this.currentArrow].transform.localRotation = localRotation;
                 this.arrows[this.currentArrow].transform.localScale = new Vector3(1.4f, 1.5f, 1f);
                 this.arrows[this.currentArrow].GetComponent<Renderer>().enabled = false;
             }
@@ -596,10 +585,9 @@ public class FireButton : MonoBehaviour
                     {
                         this.arrows[this.currentArrow].transform.parent = this.quiver;
                         this.arrows[this.currentArrow].transform.localPosition = this.tempArrowPos;
-                        Vector3 vector3 = this.tempArrowRot;
-                        Quaternion quaternion3 = this.arrows[this.currentArrow].transform.localRotation;
-                        quaternion3.eulerAngles = vector3;
-                        this.arrows[this.currentArrow].transform.localRotation = quaternion3;
+                        Quaternion localRotation = this.arrows[this.currentArrow].transform.localRotation;
+                        localRotation.eulerAngles = this.tempArrowRot;
+                        this.arrows[this.currentArrow].transform.localRotation = localRotation;
                         this.arrows[this.currentArrow].transform.localScale = Vector3.one;
                         this.arrows[this.currentArrow].GetComponent<Renderer>().enabled = false;
                     }
@@ -608,10 +596,9 @@ public class FireButton : MonoBehaviour
                 {
                     this.arrows[this.currentArrow].transform.parent = this.quiver;
                     this.arrows[this.currentArrow].transform.localPosition = this.tempArrowPos;
-                    Vector3 vector4 = this.tempArrowRot;
-                    Quaternion quaternion4 = this.arrows[this.currentArrow].transform.localRotation;
-                    quaternion4.eulerAngles = vector4;
-                    this.arrows[this.currentArrow].transform.localRotation = quaternion4;
+                    Quaternion localRotation = this.arrows[this.currentArrow].transform.localRotation;
+                    localRotation.eulerAngles = this.tempArrowRot;
+                    this.arrows[this.currentArrow].transform.localRotation = localRotation;
                     this.arrows[this.currentArrow].transform.localScale = Vector3.one;
                     this.arrows[this.currentArrow].GetComponent<Renderer>().enabled = false;
                 }
@@ -664,7 +651,7 @@ public class FireButton : MonoBehaviour
         }
         // Set on every call, before the general check.
         fireClicked = true;
-        Vector3 vector = new Vector3();
+        Vector3 rayOrigin = new Vector3();
         if (general)
         {
             if (!Physics.Raycast(ray, out hit))
@@ -675,12 +662,12 @@ public class FireButton : MonoBehaviour
             {
                 if (GameObject.Find("RayPoint") != null)
                 {
-                    vector = GameObject.Find("RayPoint").transform.position;
+                    rayOrigin = GameObject.Find("RayPoint").transform.position;
                 }
-                Vector3 vector2 = hit.point - vector;
-                Vector3 vector3 = Vector3.Reflect(vector2, hit.normal);
-                Debug.DrawLine(vector, hit.point, Color.red);
-                Debug.DrawRay(hit.point, vector3, Color.green);
+                Vector3 aimDirection = hit.point - rayOrigin;
+                Vector3 reflection = Vector3.Reflect(aimDirection, hit.normal);
+                Debug.DrawLine(rayOrigin, hit.point, Color.red);
+                Debug.DrawRay(hit.point, reflection, Color.green);
             }
             // Each PlayerPrefs flag is reset right after it is read, so one death or reward is
             // applied once. Moving the reset below the reward could pay twice if anything in
@@ -1134,23 +1121,22 @@ public class FireButton : MonoBehaviour
 
     /// <summary>
     /// Pauses the shoot clip at speed 0 and marks the draw as held. isZero lets touches release it,
-    /// and invers re-arms the fire latch. flag2 limits the change to the first matching state.
+    /// and invers re-arms the fire latch. firstMatch limits the change to the first matching state.
     /// </summary>
     public virtual void PausePlayAnimation(Animation animcheck)
     {
-        bool flag = true;
-        bool flag2 = true;
+        bool firstMatch = true;
         // The Animation component is enumerated through the Boo runtime. Update writes the changed
         // state back through the enumerator.
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(animcheck);
         while (enumerator.MoveNext())
         {
-            object obj2 = enumerator.Current;
-            if (!(obj2 is AnimationState))
+            object current = enumerator.Current;
+            if (!(current is AnimationState))
             {
-                obj2 = RuntimeServices.Coerce(obj2, typeof(AnimationState));
+                current = RuntimeServices.Coerce(current, typeof(AnimationState));
             }
-            AnimationState state = (AnimationState)obj2;
+            AnimationState state = (AnimationState)current;
             if (!enableHorse)
             {
                 if (state.name != "shoot")
@@ -1162,7 +1148,7 @@ public class FireButton : MonoBehaviour
             {
                 continue;
             }
-            if (flag2 == flag)
+            if (firstMatch)
             {
                 state.speed = 0f;
                 UnityRuntimeServices.Update(enumerator, state);
@@ -1172,7 +1158,7 @@ public class FireButton : MonoBehaviour
                 PlayerPrefs.Save();
                 playIdleNow = false;
                 invers = true;
-                flag2 = false;
+                firstMatch = false;
             }
         }
     }
@@ -1184,17 +1170,16 @@ public class FireButton : MonoBehaviour
     /// </summary>
     public virtual void PausePlayAnimatio(Animation animcheck)
     {
-        bool flag = true;
-        bool flag2 = true;
+        bool firstMatch = true;
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(animcheck);
         while (enumerator.MoveNext())
         {
-            object obj2 = enumerator.Current;
-            if (!(obj2 is AnimationState))
+            object current = enumerator.Current;
+            if (!(current is AnimationState))
             {
-                obj2 = RuntimeServices.Coerce(obj2, typeof(AnimationState));
+                current = RuntimeServices.Coerce(current, typeof(AnimationState));
             }
-            AnimationState state = (AnimationState)obj2;
+            AnimationState state = (AnimationState)current;
             if (!enableHorse)
             {
                 if (state.name != "shoot")
@@ -1206,7 +1191,7 @@ public class FireButton : MonoBehaviour
             {
                 continue;
             }
-            if (flag2 == flag)
+            if (firstMatch)
             {
                 StatsControl.noOfArrows--;
                 state.speed = 1f;
@@ -1217,7 +1202,7 @@ public class FireButton : MonoBehaviour
                 base.Invoke("generalfalse", 1f);
                 PlayerPrefs.SetString("General", "true");
                 PlayerPrefs.Save();
-                flag2 = false;
+                firstMatch = false;
             }
             // Set for every state visited, not only the matching one.
             playIdleNow = true;
@@ -1230,17 +1215,16 @@ public class FireButton : MonoBehaviour
     /// </summary>
     public virtual void ReverseAnimation(Animation animcheck)
     {
-        bool flag = true;
-        bool flag2 = true;
+        bool firstMatch = true;
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(animcheck);
         while (enumerator.MoveNext())
         {
-            object obj2 = enumerator.Current;
-            if (!(obj2 is AnimationState))
+            object current = enumerator.Current;
+            if (!(current is AnimationState))
             {
-                obj2 = RuntimeServices.Coerce(obj2, typeof(AnimationState));
+                current = RuntimeServices.Coerce(current, typeof(AnimationState));
             }
-            AnimationState state = (AnimationState)obj2;
+            AnimationState state = (AnimationState)current;
             if (!enableHorse)
             {
                 if ((state.name != "shoot"))
@@ -1252,7 +1236,7 @@ public class FireButton : MonoBehaviour
             {
                 continue;
             }
-            if (flag2 == flag)
+            if (firstMatch)
             {
                 state.speed = -1f;
                 UnityRuntimeServices.Update(enumerator, state);
@@ -1264,7 +1248,7 @@ public class FireButton : MonoBehaviour
                 {
                     base.Invoke("generalfalseforReverse", 0.1f);
                 }
-                flag2 = false;
+                firstMatch = false;
                 playIdleNow = true;
                 isSpeedOne = true;
             }
@@ -1341,9 +1325,8 @@ public class FireButton : MonoBehaviour
         {
             this.arrows[index].transform.parent = this.quiver;
             this.arrows[index].transform.localPosition = this.arrowsQuiverPosition[index];
-            Vector3 vector = this.arrowsQuiverRotation[index];
             Quaternion localRotation = this.arrows[index].transform.localRotation;
-            localRotation.eulerAngles = vector;
+            localRotation.eulerAngles = this.arrowsQuiverRotation[index];
             this.arrows[index].transform.localRotation = localRotation;
             index++;
         }
