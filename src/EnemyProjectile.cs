@@ -82,18 +82,18 @@ public class EnemyProjectile : MonoBehaviour
                 }
             }
 
-            GameObject newRag = null;
+            GameObject blood;
 			gameObject.GetComponent<Renderer>().enabled=false;
 
             // Blood spawns 2.2 units above the player when mounted and 1 unit above otherwise. It
             // is destroyed after 1 second.
             if (FireButton.enableHorse)
-                newRag = Instantiate(bloodPrefab, GameObject.Find("ArcherPlayer").transform.position + new Vector3(0, 2.2f, 0), GameObject.Find("ArcherPlayer").transform.rotation);
+                blood = Instantiate(bloodPrefab, GameObject.Find("ArcherPlayer").transform.position + new Vector3(0, 2.2f, 0), GameObject.Find("ArcherPlayer").transform.rotation);
             else
-                newRag = Instantiate(bloodPrefab, GameObject.Find("ArcherPlayer").transform.position + new Vector3(0, 1f, 0), GameObject.Find("ArcherPlayer").transform.rotation);
+                blood = Instantiate(bloodPrefab, GameObject.Find("ArcherPlayer").transform.position + new Vector3(0, 1f, 0), GameObject.Find("ArcherPlayer").transform.rotation);
             
 			playerHit = true;
-			Destroy(newRag,1);
+			Destroy(blood,1);
 			
 			// The hit state is reset after 0.9 s, just before the blood is removed at 1 s.
 			Invoke("playerHitFalse",0.9f);

@@ -133,10 +133,7 @@ public class PlayerMove : MonoBehaviour
 
 	public virtual  void  TwoLegs ()
 	{
-		if(fakeSecond)
-			Invoke("walkHorse",0);
-		else
-			Invoke("walkHorse",0);
+		Invoke("walkHorse",0);
 	}
 
 	public virtual  void  walkHorse ()
@@ -154,9 +151,5 @@ public class PlayerMove : MonoBehaviour
 		trans2=true;
 		trans1=false;
 		gameObject.GetComponent<Animation>().CrossFade("runHorseBow",0.2f,PlayMode.StopAll);
-	}
-
-	public virtual void  Main ()
-	{
 	}
 }

@@ -80,8 +80,4 @@ public class PlayerSword : MonoBehaviour
 				}
 		}
 	}
-
-	public virtual void  Main ()
-	{
-	}
 }
